@@ -41,7 +41,7 @@ public class PlayerController : MonoBehaviour
             //trigger Animation: camera shake
             cameraShake.SetTrigger("shake");
             //debris東西生成
-            GameObject fxEffectObject = Instantiate(debris, transform.position, Quaternion.identity);
+            Instantiate(debris, transform.position, Quaternion.identity);
             //自己除滅
             Destroy(gameObject);
         }
