@@ -26,7 +26,7 @@ public class WallSpawner : MonoBehaviour
         bottomWallList = new List<GameObject>();
         spawnPositionX = startSpawnPositionX;
 
-        halfWallHight = wall.gameObject.transform.GetComponent<Renderer>().bounds.size.y * 0.5f;
+        halfWallHight = wall.GetComponent<Renderer>().bounds.size.y * 0.5f;
         SpawnWall();
         SpawnWall();
         SpawnWall();

@@ -111,7 +111,7 @@ public class GameObject : Object
         }
     }
 
-    public GameObject gameObject => this;
+    public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
     public void SetActive(bool value) => activeSelf = value;
     public T AddComponent<T>() where T : Component, new() => (T)Add(new T());
     public static GameObject Find(string name) => Host.objects.FirstOrDefault(o => !o.dead && o.activeSelf && o.name == name);
@@ -132,7 +132,7 @@ public class Component : Object
     internal override bool dead => gameObject.dead;
     public Transform transform => gameObject.transform;
     public string tag => gameObject.tag;
-    public T GetComponent<T>() => gameObject.components.OfType<T>().FirstOrDefault();
+    public T GetComponent<T>() => gameObject.GetComponent<T>();
 
     // Messages are found by name, private ones too, as Unity does.
     internal void Send(string message, params object[] args)
