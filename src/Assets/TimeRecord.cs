@@ -33,7 +33,7 @@ public class TimeRecord : MonoBehaviour
 
     void FixedUpdate()
     {
-        time += 0.02f;
+        time += Time.fixedDeltaTime;
 
         if (time >= 1)
         {

@@ -227,7 +227,7 @@ public class WaitForSeconds
 
 public static class Time
 {
-    public static float deltaTime = 0.02f;
+    public static float fixedDeltaTime = 0.02f, deltaTime = fixedDeltaTime;
 }
 
 public struct Touch
